@@ -132,7 +132,7 @@ public class CharacterBehavior : MonoBehaviour
             cb.SetCameraGameFinished(1f);
             return;
         }
-        if (gm.gameStatus == GameMaster.GAME_STATUS.OVER_1 || gm.gameStatus == GameMaster.GAME_STATUS.MENU)
+        if (gm.gameStatus == GameMaster.GAME_STATUS.NONE || gm.gameStatus == GameMaster.GAME_STATUS.MENU)
         {
             ms.gameObject.SetActive(false);
         }
@@ -179,7 +179,7 @@ public class CharacterBehavior : MonoBehaviour
             }
             else
             {
-                if (playerStatus == PLAYER_STATUS.FALLING && ((gm.gameStatus == GameMaster.GAME_STATUS.OVER_1) || (gm.gameStatus == GameMaster.GAME_STATUS.FIRST_JUMP) || (gm.gameStatus == GameMaster.GAME_STATUS.SECOND_JUMP)))
+                if (playerStatus == PLAYER_STATUS.FALLING && ((gm.gameStatus == GameMaster.GAME_STATUS.NONE) || (gm.gameStatus == GameMaster.GAME_STATUS.FIRST_JUMP) || (gm.gameStatus == GameMaster.GAME_STATUS.SECOND_JUMP)))
                 {
                     // The finger fades as the marker nears the target centre. It is 1 -
                     // 5*(pivotPoint - targetHeight/2), so target 0.3 and pivot 0.25 give 0.5, and
@@ -402,7 +402,7 @@ public class CharacterBehavior : MonoBehaviour
                 }
             }
         }
-        else if (playerStatus == PLAYER_STATUS.JUMPING && gm.gameStatus != GameMaster.GAME_STATUS.OVER_1)
+        else if (playerStatus == PLAYER_STATUS.JUMPING && gm.gameStatus != GameMaster.GAME_STATUS.NONE)
         {
             cb.FirstSecondCamera(rb.velocity.y, tempVelocity.y, transform);
         }
@@ -435,7 +435,7 @@ public class CharacterBehavior : MonoBehaviour
             arrowPoint = 0f;
             upParticleObject.SetActive(false);
             downParticleObject.SetActive(false);
-            if (gm.gameStatus == GameMaster.GAME_STATUS.OVER_1)
+            if (gm.gameStatus == GameMaster.GAME_STATUS.NONE)
             {
                 ms.createWall(true, gm.highScoreHeight);
             }
