@@ -1,5 +1,5 @@
-// Stand-in for the ad SDK (GoogleMobileAds.Api): nothing is fetched or shown. A load with a unit
-// id succeeds on the next frame; showing writes "shown" to Player.log, unloads the ad and raises
+// Stand-in for the ad SDK (GoogleMobileAds.Api): nothing is fetched or shown. A load succeeds on
+// the next frame; showing writes "shown" to Player.log, unloads the ad and raises
 // its events.
 using System;
 using UnityEngine;
@@ -33,18 +33,14 @@ namespace GoogleMobileAds.Api
         protected string unitId;
         protected bool loaded;
         public event EventHandler<EventArgs> OnAdLoaded, OnAdClosed;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        // No load fails here, so this event is never raised.
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad { add { } remove { } }
 
-        protected void Load(string unit) => Host.nextFrame.Add(() =>
+        protected void Load() => Host.nextFrame.Add(() =>
         {
-            unitId = unit;
-            loaded = !string.IsNullOrEmpty(unit);
-            if (!loaded) OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
-            else
-            {
-                Loaded();
-                OnAdLoaded?.Invoke(this, EventArgs.Empty);
-            }
+            loaded = true;
+            Loaded();
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
         });
 
         protected virtual void Loaded() { }
@@ -64,21 +60,19 @@ namespace GoogleMobileAds.Api
 
     public class BannerView : Ad
     {
-        readonly string unit;
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { unit = adUnitId; }
-        public void LoadAd(AdRequest request) => Load(unit);
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { unitId = adUnitId; }
+        public void LoadAd(AdRequest request) => Load();
         // A banner shows itself once loaded.
         protected override void Loaded() => Show();
-        public void Show() => Debug.Log("banner " + unit + " shown");
-        public void Hide() => Debug.Log("banner " + unit + " hidden");
+        public void Show() => Debug.Log("banner " + unitId + " shown");
+        public void Hide() => Debug.Log("banner " + unitId + " hidden");
         public void Destroy() => loaded = false;
     }
 
     public class InterstitialAd : Ad
     {
-        readonly string unit;
-        public InterstitialAd(string adUnitId) { unit = adUnitId; }
-        public void LoadAd(AdRequest request) => Load(unit);
+        public InterstitialAd(string adUnitId) { unitId = adUnitId; }
+        public void LoadAd(AdRequest request) => Load();
         public void Destroy() => loaded = false;
 
         public void Show()
@@ -91,7 +85,11 @@ namespace GoogleMobileAds.Api
     {
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
         public event EventHandler<EventArgs> OnAdRewarded;
-        public void LoadAd(AdRequest request, string adUnitId) => Load(adUnitId);
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            unitId = adUnitId;
+            Load();
+        }
 
         public void Show()
         {

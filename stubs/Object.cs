@@ -64,8 +64,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -75,7 +73,6 @@ namespace UnityEngine
         }
 
         public Transform transform => tf;
-        public bool activeSelf => active;
         public bool activeInHierarchy => active && (tf.parent == null || tf.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
@@ -118,17 +115,13 @@ namespace UnityEngine
     {
         [NonSerialized] internal bool awoken, started;
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Host.StartRoutine(this, routine);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value) =>
+        public void StartCoroutine(IEnumerator routine) => Host.StartRoutine(this, routine);
+        public void StartCoroutine(string methodName) => StartCoroutine(methodName, null);
+        public void StartCoroutine(string methodName, object value) =>
             StartCoroutine((IEnumerator)Host.Call(this, methodName, value == null ? new object[0] : new[] { value }));
     }
 
-    public class Coroutine { }
-
-    public class YieldInstruction { }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }

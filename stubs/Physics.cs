@@ -5,17 +5,16 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Impulse }
+    public enum ForceMode { Impulse }
 
     /// <summary>Moved each frame by the player loop: gravity, then velocity. Mass 1.</summary>
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public bool useGravity = true;
-        public float mass = 1f;
 
-        public void AddForce(Vector3 force, ForceMode mode) =>
-            velocity += force / mass * (mode == ForceMode.Impulse ? 1f : Time.deltaTime);
+        // An impulse on a mass of 1 adds itself to the velocity.
+        public void AddForce(Vector3 force, ForceMode mode) => velocity += force;
     }
 
     public class Collider : Component { }
@@ -29,7 +28,6 @@ namespace UnityEngine
     {
         public Transform transform;
         public Vector3 point;
-        public float distance;
     }
 
     public static class Physics
@@ -55,7 +53,7 @@ namespace UnityEngine
                 float t = Math.Max(0f, -b - MathF.Sqrt(disc));
                 if (t > maxDistance || t >= best) continue;
                 best = t;
-                hitInfo = new RaycastHit { transform = c.transform, point = centre + (origin + dir * t - centre).normalized * own, distance = t };
+                hitInfo = new RaycastHit { transform = c.transform, point = centre + (origin + dir * t - centre).normalized * own };
             }
             return best != float.MaxValue;
         }
