@@ -25,7 +25,6 @@ static class Scenes
     /// <summary>Scene 1, "main_threeJumpings". Objects are made in the order their Start must run.</summary>
     public static void ThreeJumpings()
     {
-        buttons.Clear();
         GameMaster gm = null;
         Physics.gravity = new Vector3(0f, -29.43f, 0f);
 
@@ -62,7 +61,6 @@ static class Scenes
         fog.nightColor = new Color(0.1f, 0.1f, 0.3f);
         fog.spaceColor = new Color(0f, 0f, 0.05f);
         fog.cam = mainCamera.GetComponent<Camera>();
-        fog.subcam = subCamera;
 
         // A move to the far position while the character is in the air makes it miss.
         var trampoline = new GameObject("Trampoline", typeof(TrampolineBehavior)) { tag = "Tramporine" };
@@ -79,7 +77,6 @@ static class Scenes
         cb.ms.measureChild = Make("Measure", cb.ms.transform, typeof(TextMesh));
         cb.ms.memori = Prefab(new GameObject("Memori", typeof(TextMesh)));
         cb.ms.WallObj = Prefab(new GameObject("Wall", typeof(Animator)));
-        cb.ms.imgs = new Sprite[0];
 
         cb.medalSpawner = new GameObject("MedalSpawner", typeof(MedalSpawner)).GetComponent<MedalSpawner>();
         cb.medalSpawner.chObj = chara;
@@ -180,7 +177,6 @@ static class Scenes
         Picture("Fukidashi_img", bubble.transform, "fukidashi");
         Picture("Shadow_img", bubble.transform, "shadow");
         Picture("Yajirushi_img", bubble.transform, "yajirushi");
-        bubble.characterTransform = chara.transform;
         bubble.subCamera = subCamera;
 
         var se = new GameObject("SE", typeof(AudioSource), typeof(SeManager));

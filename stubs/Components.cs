@@ -31,8 +31,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+        internal bool playing;
+        public void Play() => playing = true;
     }
 
     public class Animator : Behaviour

@@ -106,10 +106,7 @@ namespace UnityEngine
         public T GetComponent<T>() => go.GetComponent<T>();
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled { get; set; } = true;
-    }
+    public class Behaviour : Component { }
 
     public class MonoBehaviour : Behaviour
     {
