@@ -57,7 +57,7 @@ static class Program
         Host.Frame();
     }
 
-    /// <summary>Game and player status, height, the gauge (pivot, target size as drawn, power), then each shown text and picture.</summary>
+    /// <summary>Game and player status, height, the gauge (pivot, target size as drawn, power), then each shown text and picture, and the markers in view.</summary>
     static void Status()
     {
         var gm = UnityEngine.Object.FindObjectOfType<GameMaster>();
@@ -72,6 +72,14 @@ static class Program
             if (graphic is Text text) parts.Add(text.name + ": " + text.text);
             else if (graphic is Image image && image.sprite != null && image.color.a >= 0.005f)
                 parts.Add(image.name + " [" + image.sprite.name + (image.color.a < 1f ? " " + image.color.a.ToString("0.00", CultureInfo.InvariantCulture) : "") + "]");
+        }
+        // The text meshes in the world (the height markers) that Main Camera sees, with their height.
+        var view = gm.cameraBehavior.GetComponent<Camera>();
+        foreach (var mark in UnityEngine.Object.FindObjectsOfType<TextMesh>())
+        {
+            var p = RectTransformUtility.WorldToScreenPoint(view, mark.transform.position);
+            if (mark.text != "" && p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height)
+                parts.Add(string.Format(CultureInfo.InvariantCulture, "{0} at {1:0}: {2}", mark.name, mark.transform.position.y, mark.text));
         }
         Console.WriteLine(string.Join(" | ", parts));
     }

@@ -30,6 +30,7 @@ static class Scenes
 
         var mainCamera = new GameObject("Main Camera", typeof(Camera), typeof(CameraBehavior));
         var cameraBehavior = mainCamera.GetComponent<CameraBehavior>();
+        mainCamera.GetComponent<Camera>().orthographicSize = 25f;
         var chara = new GameObject("Character", typeof(Rigidbody), typeof(Animator), typeof(AudioSource), typeof(CharacterBehavior), typeof(CharacterController));
         chara.transform.position = new Vector3(0f, 20f, 0f);
         var cb = chara.GetComponent<CharacterBehavior>();
@@ -178,6 +179,7 @@ static class Scenes
         Picture("Shadow_img", bubble.transform, "shadow");
         Picture("Yajirushi_img", bubble.transform, "yajirushi");
         bubble.subCamera = subCamera;
+        cb.shadowTransform.GetComponent<CheckShadow>().Fukidashi = bubble;
 
         var se = new GameObject("SE", typeof(AudioSource), typeof(SeManager));
         se.GetComponent<SeManager>().button = Clip("button");

@@ -5,7 +5,7 @@ public class CheckShadow : MonoBehaviour
     private int cameraNum;
     public FukidashiBehavior Fukidashi;
     /// <summary>
-    /// Adds 1 when SubCamera renders and 2 when Main Camera renders.
+    /// Adds 1 when SubCamera renders and 2 when Main Camera renders, and hands the count to Fukidashi.
     /// </summary>
     void OnWillRenderObject()
     {
@@ -17,6 +17,7 @@ public class CheckShadow : MonoBehaviour
         {
             cameraNum += 2;
         }
+        Fukidashi.SetCameraNum(cameraNum);
         cameraNum = 0;
     }
 }

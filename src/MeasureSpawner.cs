@@ -61,7 +61,7 @@ public class MeasureSpawner : MonoBehaviour {
             while (createdMaxHeight - 1000 < h) {
 				createdMaxHeight += 100;
 				measure = Instantiate (memori, new Vector3 (0, createdMaxHeight, -7), Quaternion.Euler(0,90,0));
-                memori.transform.GetComponent<TextMesh>().text = createdMaxHeight/10f + "m";
+                measure.transform.GetComponent<TextMesh>().text = createdMaxHeight/10f + "m";
                 measure.transform.SetParent(measureParent.transform);
 				foreach(KeyValuePair<int, int> pair in back_img){
 					if (pair.Key == createdMaxHeight) {
