@@ -8,11 +8,20 @@ using Xunit;
 /// Starts the built example as a child process in a folder of its own (its own PlayerPrefs.txt and
 /// Player.log), types the commands and keeps what it printed.
 /// </summary>
-sealed class Player
+public sealed class Player
 {
     public readonly string folder = Directory.CreateTempSubdirectory("three-jumps-").FullName;
     public string[] lines;
     public string log;
+    /// <summary>The system language the example runs under, e.g. ja_JP.UTF-8; null keeps this one's.</summary>
+    public string language;
+
+    /// <summary>Writes PlayerPrefs.txt first, a key a line: name, type and value, as a returning player's would be.</summary>
+    public Player Saved(params string[] prefs)
+    {
+        File.WriteAllLines(Path.Combine(folder, "PlayerPrefs.txt"), prefs.Select(p => p.Replace(' ', '\t')));
+        return this;
+    }
 
     public Player Play(int seed, params string[] commands)
     {
@@ -23,6 +32,7 @@ sealed class Player
             RedirectStandardOutput = true,
             RedirectStandardError = true,
         };
+        if (language != null) start.Environment["LANG"] = start.Environment["LC_ALL"] = language;
         using var process = Process.Start(start);
         var errors = process.StandardError.ReadToEndAsync();
         process.StandardInput.Write(string.Join("\n", commands) + "\n");
@@ -36,4 +46,7 @@ sealed class Player
 
     /// <summary>The last status line that shows the given text.</summary>
     public string Last(string text) => lines.Last(l => l.Contains(text));
+
+    /// <summary>What the game saved on quit.</summary>
+    public string Prefs => File.ReadAllText(Path.Combine(folder, "PlayerPrefs.txt"));
 }
