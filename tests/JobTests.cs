@@ -101,9 +101,17 @@ public class JobTests
     [Fact]
     public void TheNoAdsPurchaseEventIsLogged()
     {
+        // This process's Player.log is kept between runs: only what the call writes counts.
+        static string Log()
+        {
+            if (!File.Exists("Player.log")) return "";
+            using var reader = new StreamReader(new FileStream("Player.log", FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+            return reader.ReadToEnd();
+        }
+        int before = Log().Length;
+
         new GameObject("GAManager").AddComponent<GAManager>().GaPurchaseNoads();
 
-        using var log = new StreamReader(new FileStream("Player.log", FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
-        Assert.Contains("analytics event ecommerce_purchase item_id=NoAds, value=420", log.ReadToEnd());
+        Assert.Contains("analytics event ecommerce_purchase item_id=NoAds, value=420", Log().Substring(before));
     }
 }
