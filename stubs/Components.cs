@@ -12,14 +12,11 @@ namespace UnityEngine
         public Color backgroundColor;
         public static Camera current { get; internal set; }
 
-        /// <summary>A world point in the camera's frame: x right, y up, z ahead.</summary>
-        internal Vector3 ToView(Vector3 point) => Quaternion.Inverse(transform.rotation) * (point - transform.position);
-
-        /// <summary>The orthographic box: orthographicSize high, times Screen's aspect wide.</summary>
+        /// <summary>A point is in view when it maps inside the screen through the orthographic box.</summary>
         internal bool Sees(Vector3 point)
         {
-            var p = ToView(point);
-            return Math.Abs(p.y) <= orthographicSize && Math.Abs(p.x) <= orthographicSize * Screen.width / Screen.height;
+            var p = RectTransformUtility.WorldToScreenPoint(this, point);
+            return p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height;
         }
     }
 
@@ -84,7 +81,7 @@ namespace UnityEngine
         /// <summary>Maps a point through the camera's orthographic box to screen pixels.</summary>
         public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
         {
-            var p = cam.ToView(worldPoint);
+            var p = Quaternion.Inverse(cam.transform.rotation) * (worldPoint - cam.transform.position);
             float high = cam.orthographicSize, wide = high * Screen.width / Screen.height;
             return new Vector2((p.x / wide + 1f) / 2f * Screen.width, (p.y / high + 1f) / 2f * Screen.height);
         }
