@@ -185,7 +185,11 @@ public class GoogleMobileAdManager : MonoBehaviour {
 
 	void InitMobileAds()
 	{
+		#if UNITY_IOS
+		string appId = ApplicationIosId ;
+		#else
 		string appId = ApplicationAndroidId ;
+		#endif
 		MobileAds.Initialize (appId);
 	}
 
@@ -206,7 +210,9 @@ public class GoogleMobileAdManager : MonoBehaviour {
 	/// 動画リワード広告を読み込む
 	/// </summary>
 	public void LoadMovieReward(){
-		#if UNITY_EDITOR || UNITY_IOS || UNITY_ANDROID
+		#if UNITY_IOS
+		string unitId = ConfigMovieRewardIosAdId;
+		#elif UNITY_EDITOR || UNITY_ANDROID
 		string unitId = ConfigMovieRewardAndroidAdId;
 		#else 
 		string unitId = ConfigMovieRewardAndroidAdId;
@@ -279,7 +285,9 @@ public class GoogleMobileAdManager : MonoBehaviour {
 	}
 	private void RequestBanner()
 	{
-		#if UNITY_EDITOR || UNITY_IOS || UNITY_ANDROID
+		#if UNITY_IOS
+		string adUnitId = BannerIosAdId;
+		#elif UNITY_EDITOR || UNITY_ANDROID
 		string adUnitId = BannerAndroidAdId;
 		#else
 		string adUnitId = BannerOtherAdId;
@@ -296,6 +304,7 @@ public class GoogleMobileAdManager : MonoBehaviour {
 				bannersize = AdSize.Banner;
 			}
 
+			DestroyBanner ();
 			bannerView = new BannerView (adUnitId, bannersize, bannerpos);
 			bannerView.OnAdFailedToLoad += BannerFailtoLoad;
 			bannerView.OnAdLoaded += BannerLoaded;
@@ -320,7 +329,9 @@ public class GoogleMobileAdManager : MonoBehaviour {
 	/// 広告読み込み
 	private void RequestInterstitial()
 	{
-		#if UNITY_EDITOR || UNITY_IOS || UNITY_ANDROID
+		#if UNITY_IOS
+		string adUnitId = ConfigInterstitialIosAdId;
+		#elif UNITY_EDITOR || UNITY_ANDROID
 		string adUnitId = ConfigInterstitialAndroidAdId;
 		#else
 		string adUnitId = ConfigInterstitialOtherAdId;
@@ -350,11 +361,10 @@ public class GoogleMobileAdManager : MonoBehaviour {
 	}
 
 
-	static void HandleInterstitialClosed(object sender, EventArgs e)
+	void HandleInterstitialClosed(object sender, EventArgs e)
 	{
 		isDisplayInterstitial = false ;
-		interstitial.Destroy ();
-		interstitial.LoadAd (createAdRequest ());
+		RequestInterstitial ();
 		if (interstitialClosedEvent != null) {
 			interstitialClosedEvent ();
 		}

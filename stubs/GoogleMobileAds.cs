@@ -1,6 +1,6 @@
 // Stand-in for the ad SDK (GoogleMobileAds.Api): nothing is fetched or shown. A load succeeds on
 // the next frame; showing writes "shown" to Player.log, unloads the ad and raises
-// its events.
+// its events. A destroyed ad loads no more.
 using System;
 using UnityEngine;
 
@@ -31,13 +31,14 @@ namespace GoogleMobileAds.Api
     public abstract class Ad
     {
         protected string unitId;
-        protected bool loaded;
+        protected bool loaded, destroyed;
         public event EventHandler<EventArgs> OnAdLoaded, OnAdClosed;
         // No load fails here, so this event is never raised.
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad { add { } remove { } }
 
         protected void Load() => Host.nextFrame.Add(() =>
         {
+            if (destroyed) return;
             loaded = true;
             Loaded();
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -46,6 +47,12 @@ namespace GoogleMobileAds.Api
         protected virtual void Loaded() { }
 
         public bool IsLoaded() => loaded;
+
+        public void Destroy()
+        {
+            loaded = false;
+            destroyed = true;
+        }
 
         protected bool Shown(string kind)
         {
@@ -66,14 +73,12 @@ namespace GoogleMobileAds.Api
         protected override void Loaded() => Show();
         public void Show() => Debug.Log("banner " + unitId + " shown");
         public void Hide() => Debug.Log("banner " + unitId + " hidden");
-        public void Destroy() => loaded = false;
     }
 
     public class InterstitialAd : Ad
     {
         public InterstitialAd(string adUnitId) { unitId = adUnitId; }
         public void LoadAd(AdRequest request) => Load();
-        public void Destroy() => loaded = false;
 
         public void Show()
         {

@@ -92,10 +92,11 @@ public class JobTests
     [Fact]
     public void TheBannerShowsAndInterstitialsComeAtTheFirstRestartAndOnResumesAfterTheFirst()
     {
-        var player = new Player().Play(1, "pause", "resume", "pause", "resume");
+        // A shown interstitial skips the next resume; a closed one loads the next at once.
+        var player = new Player().Play(1, "pause", "resume", "pause", "resume", "pause", "resume", "pause", "resume");
 
         Assert.Contains("banner banner-other shown", player.log);
-        Assert.Equal(2, Regex.Matches(player.log, "interstitial interstitial-other shown").Count);
+        Assert.Equal(3, Regex.Matches(player.log, "interstitial interstitial-other shown").Count);
     }
 
     [Fact]
