@@ -179,6 +179,7 @@ static class Scenes
         Picture("Shadow_img", bubble.transform, "shadow");
         Picture("Yajirushi_img", bubble.transform, "yajirushi");
         bubble.subCamera = subCamera;
+        bubble.characterTransform = chara.transform;
         cb.shadowTransform.GetComponent<CheckShadow>().Fukidashi = bubble;
 
         var se = new GameObject("SE", typeof(AudioSource), typeof(SeManager));

@@ -50,7 +50,7 @@ public class FukidashiBehavior : MonoBehaviour
     private void MoveFukidashi()
     {
         fukidashiTransform.localPosition = RectTransformUtility
-            .WorldToScreenPoint(subCamera, Vector3.zero);
+            .WorldToScreenPoint(subCamera, characterTransform.position);
     }
     private void SwitchVisible(bool b)
     {

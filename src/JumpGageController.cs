@@ -42,13 +42,13 @@ public class JumpGageController : MonoBehaviour {
         // Start uses limitHeight 1, so the limit marker begins at the very top of the gauge.
         SetLimit(limitHeight);
 
-        image_limit.position = new Vector2(posX,posTopHeight * limitHeight + bottomY);
+        image_limit.localPosition = new Vector2(posX,posTopHeight * limitHeight + bottomY);
     }
 
     void Update () {
         // Eases the limit marker 20% of the remaining distance toward its target each frame rather
         // than jumping there.
-        image_limit.position = new Vector2(posX , Mathf.Lerp(image_limit.position.y, posTopHeight * limitHeight + bottomY, 0.2f));
+        image_limit.localPosition = new Vector2(posX , Mathf.Lerp(image_limit.localPosition.y, posTopHeight * limitHeight + bottomY, 0.2f));
     }
 
 
@@ -66,7 +66,7 @@ public class JumpGageController : MonoBehaviour {
         image_background.sizeDelta = new Vector2(nowWidth,nowHeight);
         image_frame.sizeDelta = new Vector2(nowWidth,nowHeight);
         Debug.Log(new Vector2(posX , posTopHeight * current * limitHeight + bottomY));
-        image_frame_top.position = new Vector2(posX , posTopHeight * current * limitHeight + bottomY);
+        image_frame_top.localPosition = new Vector2(posX , posTopHeight * current * limitHeight + bottomY);
     }
 
     //画像の一番上のリミット位置を設定する

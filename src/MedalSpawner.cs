@@ -103,7 +103,7 @@ public class MedalSpawner : MonoBehaviour {
 				}
 				if (nextHeight < chObj.transform.position.y) {
 					// In MIX, medals spawn only where they stay below the UFO-B spawn offset.
-					if (ufosHeightOffset > heightOffset + chObj.transform.position.y) {
+					if (ufosHeightOffset > heightOffset) {
 						MedalSpawn (Random.Range (-80, 80), heightOffset + chObj.transform.position.y);
 					}
 				}

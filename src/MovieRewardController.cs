@@ -54,14 +54,14 @@ public class MovieRewardController : MonoBehaviour {
 			// PlayMovie.
 			rewardExecute ();
 			isFinished = false;
-			isLoading = false;
 			rewardExecute = null;
 		}
+		isLoading = false;
 	}
 
 	public void PlayMovie() {
-		// Ignores repeated presses while a video is loading; only a finished reward or a timeout
-		// clears isLoading.
+		// Ignores repeated presses while a video is loading; its close, failure or timeout clears
+		// isLoading.
 		if (isLoading) {
 			return;
 		}

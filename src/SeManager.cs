@@ -9,11 +9,10 @@ public class SeManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-		// Only the first instance persists across scenes; later copies stay with a null audio
-		// source.
+		// Only the first instance persists across scenes; later copies stay with their scene.
+		audioS = GetComponent<AudioSource> ();
 		if (!isInstance) {
 			DontDestroyOnLoad (gameObject);
-			audioS = GetComponent<AudioSource> ();
 			isInstance = true;
 		}
 	}

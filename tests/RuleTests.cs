@@ -88,6 +88,75 @@ public class RuleTests
     }
 
     [Fact]
+    public void InMixModeMedalsKeepComingWhileTheUfosAreHigherStill()
+    {
+        var ms = new GameObject("MedalSpawner").AddComponent<MedalSpawner>();
+        ms.medalsParent = new GameObject("Medals");
+        ms.medalObj = new GameObject("Medal");
+        ms.ufoObj = new GameObject("UFO");
+        ms.chObj = new GameObject("Character");
+        ms.chObj.transform.position = new Vector3(0f, 2000f, 0f);
+        ms.mode = MedalSpawner.MODE_SPAWN.MIX;
+
+        // A launch at 400 puts the UFOs about 2446 above the character, the medals 1000.
+        ms.SetUfosNextHeight(400f);
+        Send(ms, "Update");
+        Assert.Contains(3000f, ms.medalsParent.transform.Cast<Transform>().Select(t => t.position.y));
+    }
+
+    [Fact]
+    public void TheGaugeFrameAndLimitMarkerKeepToTheGaugesOwnSpaceWhenItIsMovedAndScaled()
+    {
+        var gauge = new GameObject("Gage", typeof(RectTransform)).AddComponent<JumpGageController>();
+        gauge.transform.position = new Vector3(540f, 960f, 0f);
+        gauge.transform.localScale = new Vector3(2f, 2f, 1f);
+        RectTransform Rect(float y, float height)
+        {
+            var rect = (RectTransform)new GameObject("Image", typeof(RectTransform)).transform;
+            rect.SetParent(gauge.transform);
+            rect.localPosition = new Vector3(0f, y, 0f);
+            rect.sizeDelta = new Vector2(40f, height);
+            return rect;
+        }
+        gauge.image_background = gauge.image_frame = gauge.image_target = Rect(0f, 400f);
+        gauge.image_frame_top = Rect(200f, 0f);
+        gauge.image_frame_bottom = Rect(-200f, 0f);
+        gauge.image_limit = Rect(200f, 0f);
+        Send(gauge, "Start");
+
+        gauge.SetLimit(0.5f);
+        gauge.SetDefJumpGage(1f);
+        Send(gauge, "Update");
+        Assert.Equal(0f, gauge.image_frame_top.localPosition.y, 3);
+        Assert.Equal(160f, gauge.image_limit.localPosition.y, 3);
+    }
+
+    [Fact]
+    public void TheBubbleFollowsTheCharacterAsSubCameraSeesIt()
+    {
+        var bubble = new GameObject("Fukidashi", typeof(RectTransform)).AddComponent<FukidashiBehavior>();
+        foreach (var name in new[] { "Fukidashi_img", "Shadow_img", "Yajirushi_img" })
+            new GameObject(name, typeof(RectTransform), typeof(Image)).transform.SetParent(bubble.transform);
+        bubble.subCamera = new GameObject("SubCamera").AddComponent<Camera>();
+        bubble.subCamera.orthographicSize = 25f;
+        bubble.characterTransform = new GameObject("Character").transform;
+        bubble.characterTransform.position = new Vector3(0f, 10f, 0f);
+        Send(bubble, "Start");
+
+        Send(bubble, "Update");
+        Assert.Equal(new Vector3(540f, 1344f, 0f), bubble.transform.localPosition);
+    }
+
+    [Fact]
+    public void ASecondSoundManagerPlaysItsSoundsToo()
+    {
+        new GameObject("SE", typeof(AudioSource), typeof(SeManager));
+        var second = new GameObject("SE", typeof(AudioSource), typeof(SeManager)).GetComponent<SeManager>();
+
+        Assert.Null(Record.Exception(() => second.Button()));
+    }
+
+    [Fact]
     public void TheTurnTextFollowsTheJumpAndStaysAtThreeWhenFinished()
     {
         var gauge = new GameObject("Gage").AddComponent<JumpGageController>();
