@@ -68,10 +68,11 @@ public class RuleTests
     }
 
     [Fact]
-    public void TheSpawnModeCyclesAndUfosComeAtLeast500Higher()
+    public void TheSpawnModeCyclesUfosComeAtLeast500HigherAndMixMedalsKeepComingBelowThem()
     {
         var ms = new GameObject("MedalSpawner").AddComponent<MedalSpawner>();
         ms.medalsParent = new GameObject("Medals");
+        ms.medalObj = new GameObject("Medal");
         ms.ufoObj = new GameObject("UFO");
         ms.chObj = new GameObject("Character");
         ms.chObj.transform.position = new Vector3(0f, 5f, 0f);
@@ -85,20 +86,10 @@ public class RuleTests
         ms.ResetSpawner();
         ms.SetUfosNextHeight(100f);
         Assert.False(ms.canUfosSpawn);
-    }
 
-    [Fact]
-    public void InMixModeMedalsKeepComingWhileTheUfosAreHigherStill()
-    {
-        var ms = new GameObject("MedalSpawner").AddComponent<MedalSpawner>();
-        ms.medalsParent = new GameObject("Medals");
-        ms.medalObj = new GameObject("Medal");
-        ms.ufoObj = new GameObject("UFO");
-        ms.chObj = new GameObject("Character");
-        ms.chObj.transform.position = new Vector3(0f, 2000f, 0f);
+        // In MIX a launch at 400 puts the UFOs about 2446 above the character, the medals 1000.
         ms.mode = MedalSpawner.MODE_SPAWN.MIX;
-
-        // A launch at 400 puts the UFOs about 2446 above the character, the medals 1000.
+        ms.chObj.transform.position = new Vector3(0f, 2000f, 0f);
         ms.SetUfosNextHeight(400f);
         Send(ms, "Update");
         Assert.Contains(3000f, ms.medalsParent.transform.Cast<Transform>().Select(t => t.position.y));
