@@ -200,7 +200,7 @@ public class CameraBehavior : MonoBehaviour
 
     public void SetCameraGameEnded(Transform tr)
     {
-        transform.position = new Vector3(transform.transform.position.x, transform.position.y, tr.transform.position.z);
+        transform.position = new Vector3(transform.position.x, transform.position.y, tr.position.z);
     }
 
     public void SetMenuCamera()

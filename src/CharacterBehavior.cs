@@ -630,7 +630,6 @@ public class CharacterBehavior : MonoBehaviour
             rb.AddForce(f * airControl, ForceMode.Impulse);
             // The booster points along x 1, with the swipe's y amplified 5x.
             Vector3 dir = new Vector3(1f, f.y * 5f, f.z);
-            Quaternion lookrotation = Quaternion.LookRotation(dir, Vector3.up);
             boosterObj.transform.rotation = Quaternion.FromToRotation(Vector3.up, dir);
             boosterParticle.Play();
             StartCoroutine("ControlDelay");

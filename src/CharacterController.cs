@@ -46,8 +46,6 @@ public class CharacterController : MonoBehaviour
     }
     private void GetDirection()
     {
-        float dx = touchEndPos.x - touchStartPos.x;
-        float dy = touchEndPos.y - touchStartPos.y;
         // Swiping up gives +y at 1/5 of the pixel distance. Swiping right gives negative z.
         cb.AddForce(new Vector3(0f, (touchEndPos.y - touchStartPos.y) / 5, -touchEndPos.x + touchStartPos.x));
     }

@@ -98,7 +98,7 @@ public class GameMaster : MonoBehaviour {
 		nextMoveSec = 1;
 		seManager = FindObjectOfType (typeof(SeManager)) as SeManager;
 		if(!seManager){
-			seManager = (Instantiate(sePrefab) as GameObject).GetComponent<SeManager> ();
+			seManager = Instantiate(sePrefab).GetComponent<SeManager> ();
 		}
 		LoadSaveData();
 		SetUI();
@@ -130,7 +130,7 @@ public class GameMaster : MonoBehaviour {
             {
                 if (charaTransform.position.y < borderPosY[i])
                 {
-                    fogController.SetSpaceFog((float)i / (float)borderPosY.Length);
+                    fogController.SetSpaceFog((float)i / borderPosY.Length);
                     break;
                 }
                 else
@@ -360,8 +360,7 @@ public class GameMaster : MonoBehaviour {
 		// Upgrade cost from level val, with integer division making both doubling terms step: e.g.
 		// val 1 gives 50*2 + 600*(2^0-1) + 20000*(2^0-1) = 100; val 9 gives 500 + 600*(2^1-1) =
 		// 1100; the 20000 term first adds at val 50.
-		int value = 50 * (int)(val + 1) + (int)(600 * (-1 + Mathf.Pow (2, (int)(val + 1) / 10))) + (int)(20000 * (-1 + Mathf.Pow (2, (int)val / 50)));
-		return value;
+		return 50 * (int)(val + 1) + (int)(600 * (-1 + Mathf.Pow (2, (int)(val + 1) / 10))) + (int)(20000 * (-1 + Mathf.Pow (2, (int)val / 50)));
 	}
 
 	int perIncome(float income){

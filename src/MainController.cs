@@ -13,7 +13,7 @@ public class MainController : MonoBehaviour {
 	void Awake () {
 		// 1.7777778 is 16:9; on taller screens each orthographic camera is widened by the excess,
 		// e.g. ratio 2.0 scales size by 1.125.
-		float r = (float)Screen.height / (float)Screen.width;
+		float r = (float)Screen.height / Screen.width;
 		if (r >= 1.7777778f) {
 			Camera [] cams = FindObjectsOfType<Camera> ();
 			foreach (Camera cam in cams) {

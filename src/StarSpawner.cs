@@ -21,11 +21,11 @@ public class StarSpawner : MonoBehaviour {
 		// dark colour.
 		while (createdMaxHeight < h + 10000) {
 			createdMaxHeight += Random.Range (2000, 3000);
-			tempStar = Instantiate<GameObject> (star, new Vector3 (star.transform.position.x, (float)createdMaxHeight, (float)Random.Range (-2000, 2000)), Quaternion.identity);
+			tempStar = Instantiate<GameObject> (star, new Vector3 (star.transform.position.x, createdMaxHeight, Random.Range (-2000, 2000)), Quaternion.identity);
 			int scale = Random.Range (1000,2000);
-			tempStar.transform.localScale = new Vector3 ((float)scale,(float)scale,(float)scale);
+			tempStar.transform.localScale = new Vector3 (scale,scale,scale);
 			tempStar.transform.SetParent (gameObject.transform);
-			tempStar.GetComponent<Renderer> ().material.color = new Color((float)Random.Range (0,0.8f),(float)Random.Range (0f,0.8f),(float)Random.Range (0f,0.8f));
+			tempStar.GetComponent<Renderer> ().material.color = new Color(Random.Range (0,0.8f),Random.Range (0f,0.8f),Random.Range (0f,0.8f));
 		}
 	}
 
