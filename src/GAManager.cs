@@ -15,7 +15,7 @@ public class GAManager : MonoBehaviour {
 	public void GaPlayStageLog()
 	{
 		Parameter[] StageLogParameters = {
-			new Parameter(FirebaseAnalytics.ParameterContentType,"PlayCount " + PlayerPrefs.GetInt ("PlayCount",0).ToString ("0000")),
+			new Parameter(FirebaseAnalytics.ParameterContentType,"PlayCount " + PlayerPrefs.GetInt (Const.prefPlayCount,0).ToString ("0000")),
 		};
 		FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventSelectContent, StageLogParameters);
 	}

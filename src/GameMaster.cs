@@ -261,7 +261,7 @@ public class GameMaster : MonoBehaviour {
 		ms.ResetSpawner ();
 		// An interstitial is offered on every restart where the play count is a multiple of three,
 		// including zero before the first play.
-		if (PlayerPrefs.GetInt ("PlayCount", 0) % 3 == 0) {
+		if (PlayerPrefs.GetInt (Const.prefPlayCount, 0) % 3 == 0) {
 			GoogleMobileAdManager.ShowInterstitial ();
 		}
 	}
@@ -284,7 +284,7 @@ public class GameMaster : MonoBehaviour {
 		GageUI.SetActive (true);
 		// Play count is incremented here, after the intro, so Restart and analytics read the count
 		// of started games.
-		PlayerPrefs.SetInt ("PlayCount",PlayerPrefs.GetInt ("PlayCount",0) + 1 );
+		PlayerPrefs.SetInt (Const.prefPlayCount,PlayerPrefs.GetInt (Const.prefPlayCount,0) + 1 );
 	}
 
 	/// <summary>
