@@ -84,14 +84,12 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z) =>
             new Quaternion(Num.Quaternion.CreateFromYawPitchRoll(y * Mathf.Deg2Rad, x * Mathf.Deg2Rad, z * Mathf.Deg2Rad));
 
-        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-
-        /// <summary>The rotation whose z axis is forward and whose y axis leans to up.</summary>
-        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+        /// <summary>The rotation whose z axis is forward and whose y axis leans to world up.</summary>
+        public static Quaternion LookRotation(Vector3 forward)
         {
             var f = forward.normalized;
             if (f == Vector3.zero) return identity;
-            var right = Vector3.Cross(upwards, f).normalized;
+            var right = Vector3.Cross(Vector3.up, f).normalized;
             if (right == Vector3.zero) return FromToRotation(new Vector3(0f, 0f, 1f), f);
             var up = Vector3.Cross(f, right);
             var m = new Num.Matrix4x4(right.x, right.y, right.z, 0f, up.x, up.y, up.z, 0f, f.x, f.y, f.z, 0f, 0f, 0f, 0f, 1f);
